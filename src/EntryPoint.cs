@@ -89,7 +89,7 @@ namespace Plugin
 
             item.DefaultTags.Add("RestaurantName", restaurant?.Name);
             item.DefaultTags.Add("DepartmentCode", restaurant?.DepartmentCode);
-            item.DefaultTags.Add("CompanyName", restaurant.CompanyName);
+            item.DefaultTags.Add("CompanyName", restaurant?.CompanyName);
             item.DefaultTags.Add("DepartmentId", restaurant?.DepartmentId.ToString());
         }
 
