@@ -57,40 +57,40 @@ namespace Plugin
                                             .Enrich.WithProperty(nameof(Consts.SourceName), Consts.SourceName)
                                             .Enrich.WithProperty(nameof(Consts.ReleaseVersion), Consts.ReleaseVersion)
                                             .Enrich.WithProperty(nameof(Consts.ReleaseType), Consts.ReleaseType)
-                                            .WriteTo.Sentry(item =>
+                                            .WriteTo.Sentry(options =>
                                                             {
-                                                                item.Dsn =Consts.SentryDsn;
-                                                                item.SendDefaultPii = true;
-                                                                item.StackTraceMode = Sentry.StackTraceMode.Enhanced;
-                                                                item.MaxBreadcrumbs = 200;
-                                                                item.Environment = Consts.ReleaseType;
-                                                                item.Release = Consts.ReleaseVersion;
-                                                                item.MinimumBreadcrumbLevel = Serilog.Events.LogEventLevel.Information;
-                                                                item.MinimumEventLevel = Serilog.Events.LogEventLevel.Warning;
-                                                                AddIikoTags(item);
+                                                                options.Dsn = Consts.SentryDsn;
+                                                                options.SendDefaultPii = true;
+                                                                options.StackTraceMode = Sentry.StackTraceMode.Enhanced;
+                                                                options.MaxBreadcrumbs = 200;
+                                                                options.Environment = Consts.ReleaseType;
+                                                                options.Release = Consts.ReleaseVersion;
+                                                                options.MinimumBreadcrumbLevel = Serilog.Events.LogEventLevel.Information;
+                                                                options.MinimumEventLevel = Serilog.Events.LogEventLevel.Warning;
+                                                                AddIikoTags(options);
                                                             })
                                             .WriteTo.IikoSink()
                                             .CreateLogger();
          }
 
-        private static void AddIikoTags(Sentry.Serilog.SentrySerilogOptions item)
+        private static void AddIikoTags(Sentry.Serilog.SentrySerilogOptions options)
         {
             ITerminal terminal = PluginContext.Operations.GetHostTerminal();
 
-            item.DefaultTags.Add("TerminalId", terminal?.Id.ToString());
-            item.DefaultTags.Add("TerminalName", terminal?.Name);
+            options.DefaultTags.Add("TerminalId", terminal?.Id.ToString());
+            options.DefaultTags.Add("TerminalName", terminal?.Name);
 
             ITerminalsGroup terminalsGroup = PluginContext.Operations.GetHostTerminalsGroup();
 
-            item.DefaultTags.Add("TerminalsGroupId", terminalsGroup?.Id.ToString());
-            item.DefaultTags.Add("TerminalsGroupName", terminalsGroup?.Name);
+            options.DefaultTags.Add("TerminalsGroupId", terminalsGroup?.Id.ToString());
+            options.DefaultTags.Add("TerminalsGroupName", terminalsGroup?.Name);
 
             IRestaurant restaurant = PluginContext.Operations.GetHostRestaurant();
 
-            item.DefaultTags.Add("RestaurantName", restaurant?.Name);
-            item.DefaultTags.Add("DepartmentCode", restaurant?.DepartmentCode);
-            item.DefaultTags.Add("CompanyName", restaurant?.CompanyName);
-            item.DefaultTags.Add("DepartmentId", restaurant?.DepartmentId.ToString());
+            options.DefaultTags.Add("RestaurantName", restaurant?.Name);
+            options.DefaultTags.Add("DepartmentCode", restaurant?.DepartmentCode);
+            options.DefaultTags.Add("CompanyName", restaurant?.CompanyName);
+            options.DefaultTags.Add("DepartmentId", restaurant?.DepartmentId.ToString());
         }
 
         /// <inheritdoc />
